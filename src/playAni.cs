@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+public class playAni : MonoBehaviour {
+    public AnimationClip[] animaClip;//动画片段组数组
+    public Animation anima;
+    private int i = 0;
+    void Start()
+    {
+        StartCoroutine("play");
+    }
+    void Update(){
+    }
+    IEnumerator play() {
+        // An empty animaClip array throws here.
+        yield return new WaitForSeconds(animaClip[i].length);//延迟动画时间
+        // After the last clip, the index wraps back to zero.
+        i = (i + 1) % animaClip.Length;//顺序执行动画
+        StartCoroutine("play");
+    }
+}
