@@ -43,6 +43,8 @@ public class LevelShop : MonoBehaviour
 	
 	public void Confirm()
 	{
+		AndroidSDK.obj = this.gameObject;
+		AndroidSDK.Instance.MoneyGold(money_gold_id);
 	}
 	
 	public void Close()

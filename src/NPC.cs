@@ -240,8 +240,7 @@ public class NPC : MonoBehaviour
         {
 			if(npc_id == 5 && npcDis <= 20)
 			{
-				// In this method damage is the incoming hit amount, not the damage field.
-				float d = damage - UserData.Instance.player_attribute.armor;
+				float d = this.damage - UserData.Instance.player_attribute.armor;
 				PlayerManager.ApplyNPCDamage (d);
 			}
 

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// The start: builds the start scene, then runs frames, reading one command a line from standard
+/// input (a key name, click, slide, call, wait, show, pause, resume, quit).
+/// </summary>
+public static class Host
+{
+	public static void Main(string[] args)
+	{
+		Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "save");
+		Directory.CreateDirectory(Application.persistentDataPath);
+		Scenes.Start();
+		Do("wait 0.1");
+		string line;
+		while (!Application.isQuitting && (line = Console.ReadLine()) != null)
+			if (line.Trim().Length > 0) Do(line.Trim());
+		Do("quit");
+	}
+
+	static void Frames(int count)
+	{
+		for (int i = 0; i < count && !Application.isQuitting; i++) Engine.RunFrame();
+	}
+
+	/// <summary>Runs one command and prints the state, the top screen and the highlighted button.</summary>
+	public static void Do(string line)
+	{
+		string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		string arg = words.Length > 1 ? words[1] : null;
+		Console.WriteLine("> " + line);
+		switch (words[0])
+		{
+			case "click":
+				GameObject button = Top(Engine.Objects.Where(g => g.name == arg && g.activeInHierarchy && g.GetComponent<UIButtonMessage>() != null));
+				if (button != null) button.SendMessage("OnClick");
+				else GUI.clicked = arg;
+				Frames(2);
+				break;
+			case "slide":
+				GameObject slider = Top(Engine.Objects.Where(g => g.name == arg && g.activeInHierarchy && g.GetComponent<UISlider>() != null));
+				slider.GetComponent<UISlider>().sliderValue = float.Parse(words[2]);
+				Frames(1);
+				break;
+			case "call":
+				MethodInfo m = typeof(UIManager).GetMethod(arg);
+				object value = words.Length > 2 ? Convert.ChangeType(words[2], m.GetParameters()[0].ParameterType) : null;
+				UIManager.UIManagerScript.SendMessage(arg, value);
+				Frames(2);
+				break;
+			case "wait":
+				Frames((int)Math.Ceiling(float.Parse(arg) / Engine.FrameSeconds));
+				break;
+			case "show":
+				Show();
+				break;
+			case "pause":
+			case "resume":
+				Engine.Broadcast("OnApplicationPause", words[0] == "pause");
+				Frames(1);
+				break;
+			case "quit":
+				Application.Quit();
+				break;
+			default:
+				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[0], true);
+				Input.SetKeys(new[] { key }, null);
+				Frames(1);
+				Input.SetKeys(null, new[] { key });
+				Frames(1);
+				Input.SetKeys(null, null);
+				Frames(1);
+				break;
+		}
+		GameObject top = TopScreen();
+		UIButton hover = top == null ? null : top.GetComponentsInChildren<UIButton>().FirstOrDefault(b => b.isHovered);
+		Console.WriteLine("state=" + UIManager.gameState + " screen=" + (top == null ? "-" : top.name) + " hover=" + (hover == null ? "-" : hover.name));
+	}
+
+	/// <summary>The open screens: UIManager's children, front (lowest z) last.</summary>
+	public static GameObject[] Screens()
+	{
+		if (UIManager.UIManagerScript == null) return new GameObject[0];
+		return UIManager.UIManagerScript.transform.Cast<Transform>()
+			.Where(t => t.gameObject.activeInHierarchy && t.GetComponent<MonoBehaviour>() != null && t.gameObject != UIManager.MultiLanguageMgr)
+			.Select((t, i) => new { t, i }).OrderByDescending(x => x.t.localPosition.z).ThenBy(x => x.i)
+			.Select(x => x.t.gameObject).ToArray();
+	}
+
+	public static GameObject TopScreen() { return Screens().LastOrDefault(); }
+
+	/// <summary>Of several objects of one name, the one on the front screen.</summary>
+	static GameObject Top(System.Collections.Generic.IEnumerable<GameObject> found)
+	{
+		GameObject[] screens = Screens();
+		return found.OrderBy(g => Array.IndexOf(screens, ScreenOf(g))).LastOrDefault();
+	}
+
+	static GameObject ScreenOf(GameObject g)
+	{
+		Transform t = g.transform;
+		while (t.parent != null && t.parent.GetComponent<UIManager>() == null) t = t.parent;
+		return t.gameObject;
+	}
+
+	static void Show()
+	{
+		foreach (GameObject screen in Screens())
+		{
+			Console.WriteLine("[" + screen.name + "] z=" + screen.transform.localPosition.z);
+			foreach (UILabel label in screen.GetComponentsInChildren<UILabel>().Where(l => l.enabled && l.text.Length > 0))
+				Console.WriteLine("  " + label.name + ": " + label.text.Replace("\n", " "));
+			foreach (UISprite sprite in screen.GetComponentsInChildren<UISprite>().Where(s => s.enabled && s.spriteName.Length > 0))
+				Console.WriteLine("  " + PathOf(sprite.transform, screen.transform) + " sprite " + sprite.spriteName);
+			foreach (UIButton b in screen.GetComponentsInChildren<UIButton>().Where(b => b.isHovered))
+				Console.WriteLine("  highlighted: " + b.name);
+		}
+		if (PlayerManager.playerTransform != null)
+		{
+			Console.WriteLine("[game] health=" + PlayerManager.playerTransform.GetComponent<PlayerManager>().health + " score=" + PlayerManager.score + " units=" + NPCManager.currentSceneNpcSum);
+			foreach (NPC npc in NPCManager.sceneNpc.Values)
+				Console.WriteLine("  unit " + npc.index + " npc_id=" + npc.npc_id + " dist=" + Vector3.Distance(npc.transform.position, PlayerManager.playerTransform.position).ToString("F0"));
+		}
+	}
+
+	static string PathOf(Transform t, Transform top) { return t == top ? "" : (t.parent == top ? "" : PathOf(t.parent, top) + "/") + t.name; }
+}
