@@ -81,12 +81,13 @@ public static class Host
 		Console.WriteLine("state=" + UIManager.gameState + " screen=" + (top == null ? "-" : top.name) + " hover=" + (hover == null ? "-" : hover.name));
 	}
 
-	/// <summary>The open screens: UIManager's children, front (lowest z) last.</summary>
+	/// <summary>The open screens: UIManager's children but the background and the scene's layers, front (lowest z) last.</summary>
 	public static GameObject[] Screens()
 	{
 		if (UIManager.UIManagerScript == null) return new GameObject[0];
 		return UIManager.UIManagerScript.transform.Cast<Transform>()
-			.Where(t => t.gameObject.activeInHierarchy && t.GetComponent<MonoBehaviour>() != null && t.gameObject != UIManager.MultiLanguageMgr)
+			.Where(t => t.gameObject.activeInHierarchy && !t.name.StartsWith("BackGround") && t.gameObject != UIManager.MultiLanguageMgr
+				&& t.gameObject != UIManager.SpecialEffect && t != UIManager.UIManagerScript.uiCamera.transform)
 			.Select((t, i) => new { t, i }).OrderByDescending(x => x.t.localPosition.z).ThenBy(x => x.i)
 			.Select(x => x.t.gameObject).ToArray();
 	}
@@ -112,9 +113,9 @@ public static class Host
 		foreach (GameObject screen in Screens())
 		{
 			Console.WriteLine("[" + screen.name + "] z=" + screen.transform.localPosition.z);
-			foreach (UILabel label in screen.GetComponentsInChildren<UILabel>().Where(l => l.enabled && l.text.Length > 0))
+			foreach (UILabel label in screen.GetComponentsInChildren<UILabel>().Where(l => Visible(l, screen) && l.text.Length > 0))
 				Console.WriteLine("  " + label.name + ": " + label.text.Replace("\n", " "));
-			foreach (UISprite sprite in screen.GetComponentsInChildren<UISprite>().Where(s => s.enabled && s.spriteName.Length > 0))
+			foreach (UISprite sprite in screen.GetComponentsInChildren<UISprite>().Where(s => Visible(s, screen) && s.spriteName.Length > 0))
 				Console.WriteLine("  " + PathOf(sprite.transform, screen.transform) + " sprite " + sprite.spriteName);
 			foreach (UIButton b in screen.GetComponentsInChildren<UIButton>().Where(b => b.isHovered))
 				Console.WriteLine("  highlighted: " + b.name);
@@ -125,6 +126,15 @@ public static class Host
 			foreach (NPC npc in NPCManager.sceneNpc.Values)
 				Console.WriteLine("  unit " + npc.index + " npc_id=" + npc.npc_id + " dist=" + Vector3.Distance(npc.transform.position, PlayerManager.playerTransform.position).ToString("F0"));
 		}
+	}
+
+	/// <summary>Enabled, with no hidden panel or zero scale between it and its screen.</summary>
+	static bool Visible(Behaviour widget, GameObject screen)
+	{
+		if (!widget.enabled) return false;
+		for (Transform t = widget.transform; t != screen.transform; t = t.parent)
+			if (t.localScale == Vector3.zero || (t.GetComponent<UIPanel>() != null && !t.GetComponent<UIPanel>().enabled)) return false;
+		return true;
 	}
 
 	static string PathOf(Transform t, Transform top) { return t == top ? "" : (t.parent == top ? "" : PathOf(t.parent, top) + "/") + t.name; }

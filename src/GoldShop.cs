@@ -227,6 +227,7 @@ public class GoldShop : MonoBehaviour
 		else
 		{
 			Debug.Log ("preGameState != UIManager.GameState.run");
+			UIManager.gameState = UIManager.GameState.SelectLevel;
 			NGUITools.Destroy(gameObject);
 		}
 	}

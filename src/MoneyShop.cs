@@ -299,6 +299,7 @@ public class MoneyShop : MonoBehaviour
 		}
 		else
 		{
+			UIManager.gameState = UIManager.GameState.SelectLevel;
 			NGUITools.Destroy (this.gameObject);
         }
     }

@@ -117,7 +117,7 @@ public class UIManager : MonoBehaviour
 		shop.lastUI = gameState == GameState.run ? "GameScene" : string.Empty;
 		shop.preGameState = gameState;
 	}
-	public void ShowLevelShop() { Show(levelShop, -20); }
+	public void ShowLevelShop() { SetShopState(GameState.Shop); Show(levelShop, -20); }
 	public void ShowJinbiShop() { gameState = GameState.JinbiShop; Show(jinbiShop, -20); }
 
 	public void ShowGameScene(float z)

@@ -11,7 +11,7 @@ using Xunit;
 public static class Game
 {
 	/// <summary>A new run of the program; the same folder again is a restart with the saved data.</summary>
-	public static string Start(string folder = null)
+	public static string Start(string folder = null, float wait = 1f)
 	{
 		Engine.Reset();
 		foreach (Type t in new[] { typeof(UserData), typeof(GameData) })
@@ -22,7 +22,7 @@ public static class Game
 		UnityEngine.Random.InitState(1);
 		Application.persistentDataPath = folder ?? Directory.CreateTempSubdirectory("tank").FullName;
 		Scenes.Start();
-		Host.Do("wait 1");
+		Host.Do("wait " + wait);
 		return Application.persistentDataPath;
 	}
 
