@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -42,7 +43,7 @@ public class GameData
 
 	public static float GetFloat(XmlElement e, string name)
 	{
-		return float.Parse(e.GetAttribute(name));
+		return float.Parse(e.GetAttribute(name), CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>
@@ -85,8 +86,8 @@ public class GameData
 		root.SetAttribute("max_passed_level_id", u.max_passed_level_id.ToString());
 		root.SetAttribute("max_passed_sub_level_id", u.max_passed_sub_level_id.ToString());
 		root.SetAttribute("resurrection_num", u.resurrection_num.ToString());
-		root.SetAttribute("sound_volume", u.user_setting.sound_volume.ToString());
-		root.SetAttribute("music_volume", u.user_setting.music_volume.ToString());
+		root.SetAttribute("sound_volume", u.user_setting.sound_volume.ToString(CultureInfo.InvariantCulture));
+		root.SetAttribute("music_volume", u.user_setting.music_volume.ToString(CultureInfo.InvariantCulture));
 		foreach (DictionaryEntry d in u.player_attribute.prop_levels)
 		{
 			PropLevel pl = (PropLevel)d.Value;
@@ -102,7 +103,7 @@ public class GameData
 		XmlElement e = root.OwnerDocument.CreateElement(tag);
 		e.SetAttribute("prop_id", prop_id.ToString());
 		e.SetAttribute(count_name, count.ToString());
-		e.SetAttribute("ratio", ratio.ToString());
+		e.SetAttribute("ratio", ratio.ToString(CultureInfo.InvariantCulture));
 		root.AppendChild(e);
 	}
 }

@@ -29,9 +29,10 @@ public class PlayerManager : MonoBehaviour
 		attack = UserData.Instance.player_attribute.attack;
 	}
 
+	/// <summary>A hit that armor outweighs does nothing (it never heals).</summary>
 	public static void ApplyNPCDamage(float d)
 	{
-		if(UIManager.gameState != UIManager.GameState.run || playerState != PlayerState.Live)
+		if(d <= 0 || UIManager.gameState != UIManager.GameState.run || playerState != PlayerState.Live)
 			return;
 		instance.health -= d;
 		if(instance.health > 0)
@@ -57,7 +58,8 @@ public class PlayerManager : MonoBehaviour
 			health = maxHealth;
 			playerState = PlayerState.Live;
 		}
-		if(UIManager.gameState != UIManager.GameState.run)
+		// A screen that freezes play (a hint shop keeps the state run) takes the keys.
+		if(UIManager.gameState != UIManager.GameState.run || Time.timeScale == 0)
 			return;
 		if(Input.GetKeyDown(KeyCode.Space))
 			Fire();

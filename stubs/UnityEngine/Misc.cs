@@ -88,7 +88,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material = new Material();
+		/// <summary>Shared by the copies of a prefab; material is this renderer's own copy of it, made on first use, as in Unity.</summary>
+		public Material sharedMaterial = new Material();
+		Material own;
+		public Material material { get { return own ?? (own = new Material { color = sharedMaterial.color }); } set { own = value; } }
 	}
 
 	public enum KeyCode
