@@ -162,13 +162,14 @@ public static partial class Scenes
 	{
 		BossAppera appear = Build.Go("BossAppera").AddComponent<BossAppera>();
 		appear.SeeBoss = Build.Go("Boss", appear.gameObject);
-		ChangeSprite frames = appear.SeeBoss.AddComponent<ChangeSprite>();
+		// The frame and clip players sit on the kept parent, animating the preview.
+		ChangeSprite frames = appear.gameObject.AddComponent<ChangeSprite>();
 		frames.result = appear.SeeBoss.AddComponent<UISprite>();
 		frames.legth = 3;
 		frames.name = "boss";
 		frames.time = 0.2f;
 		frames.time2 = 1f;
-		playAni play = appear.SeeBoss.AddComponent<playAni>();
+		playAni play = appear.gameObject.AddComponent<playAni>();
 		play.anima = appear.SeeBoss.AddComponent<Animation>();
 		play.animaClip = new[] { new AnimationClip { length = 1f }, new AnimationClip { length = 2f } };
 	}

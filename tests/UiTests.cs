@@ -185,4 +185,24 @@ public class UiTests
 		Game.Do("Escape");
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	[Fact]
+	public void SceneObjectsSplashCountSessionsAndPreviewTheBoss()
+	{
+		Game.Start(wait: 0.1f);
+		Assert.NotNull(GameObject.Find("StartoLg"));
+		Game.Do("click StartLevel", "click FinishLevel", "pause");
+		Assert.Contains("finish level your level name", Umeng.Analytics.events);
+		Assert.False(Umeng.Analytics.inSession);
+		Game.Do("resume", "wait 3");
+		Assert.True(Umeng.Analytics.inSession);
+		Assert.Null(GameObject.Find("StartoLg"));
+		Game.Do("click StartGame", "Return", "wait 1", "Escape", "click ReturnGameLevel", "wait 1");
+		GameObject boss = GameObject.Find("Boss");
+		Assert.True(boss.activeInHierarchy);
+		Game.Do("wait 0.5");
+		Assert.StartsWith("boss", boss.GetComponent<UISprite>().spriteName);
+		Game.Do("Escape");
+		Assert.False(boss.activeInHierarchy);
+	}
 }
