@@ -22,6 +22,9 @@ public static class Build
 		return Go(name, holder);
 	}
 
+	/// <summary>Whether a prefab of this name was made; its copies carry the same name.</summary>
+	public static bool IsPrefab(string name) { return holder != null && holder.transform.Find(name) != null; }
+
 	public static GameObject Go(string name, GameObject parent = null)
 	{
 		var go = new GameObject(name);

@@ -30,9 +30,19 @@ public static class Host
 	/// <summary>Runs one command and prints the state, the top screen and the highlighted button.</summary>
 	public static void Do(string line)
 	{
-		string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-		string arg = words.Length > 1 ? words[1] : null;
 		Console.WriteLine("> " + line);
+		string fault = Run(line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries));
+		if (fault != null) Console.WriteLine("could not do it: " + fault);
+		GameObject top = TopScreen();
+		UIButton hover = top == null ? null : top.GetComponentsInChildren<UIButton>().FirstOrDefault(b => b.isHovered);
+		Console.WriteLine("state=" + UIManager.gameState + " screen=" + (top == null ? "-" : top.name) + " hover=" + (hover == null ? "-" : hover.name));
+	}
+
+	/// <summary>Carries out one command; answers why it could not, or null.</summary>
+	static string Run(string[] words)
+	{
+		string arg = words.Length > 1 ? words[1] : null;
+		float number;
 		switch (words[0])
 		{
 			case "click":
@@ -43,17 +53,27 @@ public static class Host
 				break;
 			case "slide":
 				GameObject slider = Top(Engine.Objects.Where(g => g.name == arg && g.activeInHierarchy && g.GetComponent<UISlider>() != null));
-				slider.GetComponent<UISlider>().sliderValue = float.Parse(words[2]);
+				if (slider == null) return "no open screen has a slider named " + arg;
+				if (words.Length < 3 || !float.TryParse(words[2], out number)) return "slide needs a number after the slider's name";
+				slider.GetComponent<UISlider>().sliderValue = number;
 				Frames(1);
 				break;
 			case "call":
-				MethodInfo m = typeof(UIManager).GetMethod(arg);
-				object value = words.Length > 2 ? Convert.ChangeType(words[2], m.GetParameters()[0].ParameterType) : null;
+				// SendMessage reaches an instance method with at most one parameter.
+				MethodInfo m = typeof(UIManager).GetMethods().FirstOrDefault(x => x.Name == arg && !x.IsStatic && x.GetParameters().Length <= 1);
+				if (m == null) return "UIManager has no message " + arg + " that takes at most one value";
+				object value = null;
+				if (words.Length > 2 && m.GetParameters().Length == 1)
+				{
+					try { value = Convert.ChangeType(words[2], m.GetParameters()[0].ParameterType); }
+					catch (FormatException) { return arg + " takes a " + m.GetParameters()[0].ParameterType.Name + ", not " + words[2]; }
+				}
 				UIManager.UIManagerScript.SendMessage(arg, value);
 				Frames(2);
 				break;
 			case "wait":
-				Frames((int)Math.Ceiling(float.Parse(arg) / Engine.FrameSeconds));
+				if (!float.TryParse(arg, out number)) return "wait needs a number of seconds";
+				Frames((int)Math.Ceiling(number / Engine.FrameSeconds));
 				break;
 			case "show":
 				Show();
@@ -67,7 +87,7 @@ public static class Host
 				Application.Quit();
 				break;
 			default:
-				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[0], true);
+				if (!Enum.TryParse(words[0], true, out KeyCode key)) return "no command or key named " + words[0];
 				Input.SetKeys(new[] { key }, null);
 				Frames(1);
 				Input.SetKeys(null, new[] { key });
@@ -76,9 +96,7 @@ public static class Host
 				Frames(1);
 				break;
 		}
-		GameObject top = TopScreen();
-		UIButton hover = top == null ? null : top.GetComponentsInChildren<UIButton>().FirstOrDefault(b => b.isHovered);
-		Console.WriteLine("state=" + UIManager.gameState + " screen=" + (top == null ? "-" : top.name) + " hover=" + (hover == null ? "-" : hover.name));
+		return null;
 	}
 
 	/// <summary>The open screens: UIManager's children but the background and the scene's layers, front (lowest z) last.</summary>
@@ -120,13 +138,29 @@ public static class Host
 			foreach (UIButton b in screen.GetComponentsInChildren<UIButton>().Where(b => b.isHovered))
 				Console.WriteLine("  highlighted: " + b.name);
 		}
+		foreach (StartoLg splash in UnityEngine.Object.FindObjectsOfType<StartoLg>())
+			Console.WriteLine("[StartoLg] splash over the screens");
+		foreach (BossAppera boss in UnityEngine.Object.FindObjectsOfType<BossAppera>().Where(b => b.SeeBoss.activeInHierarchy))
+			Console.WriteLine("[BossAppera] boss preview sprite " + boss.SeeBoss.GetComponent<UISprite>().spriteName);
 		if (PlayerManager.playerTransform != null)
 		{
 			Console.WriteLine("[game] health=" + PlayerManager.playerTransform.GetComponent<PlayerManager>().health + " score=" + PlayerManager.score + " units=" + NPCManager.currentSceneNpcSum);
 			foreach (NPC npc in NPCManager.sceneNpc.Values)
-				Console.WriteLine("  unit " + npc.index + " npc_id=" + npc.npc_id + " dist=" + Vector3.Distance(npc.transform.position, PlayerManager.playerTransform.position).ToString("F0"));
+				Console.WriteLine("  unit " + npc.index + " npc_id=" + npc.npc_id + " health=" + Private(npc, "_currentHealth") + "/" + npc.maxHealth
+					+ " dist=" + Vector3.Distance(npc.transform.position, PlayerManager.playerTransform.position).ToString("F0")
+					+ (Shown(npc, "_bloodBar") ? " bar" : "") + (Shown(npc, "_npcDire") ? " arrow" : ""));
+			// Copies of the pool's prefabs and explosions in the scene, and the UI effects of a death.
+			string placed = string.Join(", ", Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<NPC>() == null
+					&& (g.transform.parent == null ? Build.IsPrefab(g.name) : g.GetComponent<SpecialEffect>() != null))
+				.GroupBy(g => g.name).OrderBy(g => g.Key).Select(g => g.Key + " x" + g.Count()));
+			if (placed.Length > 0) Console.WriteLine("  scene: " + placed);
 		}
 	}
+
+	static object Private(NPC npc, string field) { return typeof(NPC).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(npc); }
+
+	/// <summary>Whether the unit's health bar or arrow (kept in a private field) is on screen.</summary>
+	static bool Shown(NPC npc, string field) { return Private(npc, field) is Transform t && t != null && t.gameObject.activeInHierarchy; }
 
 	/// <summary>Enabled, with no hidden panel or zero scale between it and its screen.</summary>
 	static bool Visible(Behaviour widget, GameObject screen)
