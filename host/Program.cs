@@ -62,11 +62,12 @@ public static class Host
 				// SendMessage reaches an instance method with at most one parameter.
 				MethodInfo m = typeof(UIManager).GetMethods().FirstOrDefault(x => x.Name == arg && !x.IsStatic && x.GetParameters().Length <= 1);
 				if (m == null) return "UIManager has no message " + arg + " that takes at most one value";
+				ParameterInfo[] parameters = m.GetParameters();
 				object value = null;
-				if (words.Length > 2 && m.GetParameters().Length == 1)
+				if (words.Length > 2 && parameters.Length == 1)
 				{
-					try { value = Convert.ChangeType(words[2], m.GetParameters()[0].ParameterType); }
-					catch (FormatException) { return arg + " takes a " + m.GetParameters()[0].ParameterType.Name + ", not " + words[2]; }
+					try { value = Convert.ChangeType(words[2], parameters[0].ParameterType); }
+					catch (FormatException) { return arg + " takes a " + parameters[0].ParameterType.Name + ", not " + words[2]; }
 				}
 				UIManager.UIManagerScript.SendMessage(arg, value);
 				Frames(2);
