@@ -142,7 +142,8 @@ public static class Host
 		foreach (StartoLg splash in UnityEngine.Object.FindObjectsOfType<StartoLg>())
 			Console.WriteLine("[StartoLg] splash over the screens");
 		foreach (BossAppera boss in UnityEngine.Object.FindObjectsOfType<BossAppera>().Where(b => b.SeeBoss.activeInHierarchy))
-			Console.WriteLine("[BossAppera] boss preview sprite " + boss.SeeBoss.GetComponent<UISprite>().spriteName);
+			Console.WriteLine("[BossAppera] boss preview sprite " + boss.SeeBoss.GetComponent<UISprite>().spriteName
+				+ " clip " + (boss.SeeBoss.GetComponent<Animation>().playing ?? "-"));
 		if (PlayerManager.playerTransform != null)
 		{
 			Console.WriteLine("[game] health=" + PlayerManager.playerTransform.GetComponent<PlayerManager>().health + " score=" + PlayerManager.score + " units=" + NPCManager.currentSceneNpcSum);

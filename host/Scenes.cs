@@ -171,6 +171,6 @@ public static partial class Scenes
 		frames.time2 = 1f;
 		playAni play = appear.gameObject.AddComponent<playAni>();
 		play.anima = appear.SeeBoss.AddComponent<Animation>();
-		play.animaClip = new[] { new AnimationClip { length = 1f }, new AnimationClip { length = 2f } };
+		play.animaClip = new[] { new AnimationClip { name = "hover", length = 1f }, new AnimationClip { name = "roar", length = 2f } };
 	}
 }
