@@ -27,9 +27,7 @@ public class GameLevel : MonoBehaviour
     }
     void Start()
     {
-        // Uses current_level_id before it is recalculated below, so this highlights whatever level
-        // was last played; a value of myButton.Length or more would throw.
-        OnClick(myButton[current_level_id]);
+        OnClick(myButton[buttonNum]);
         UserData.Instance.player_attribute.RefreshAttributes();
         current_sub_level_info = new SubLevelInfo();
         Hashtable info = LevelConfig.Instance.getNextLevelAndSubLevelId(UserData.Instance.max_passed_level_id,

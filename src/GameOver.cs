@@ -160,8 +160,9 @@ public class GameOver : MonoBehaviour
     }
     void ButtonMessage(GameObject obj)
     {
-        // Blocks further presses while the exit tween is running, so an action cannot start twice.
-        if (buttonName != string.Empty)
+        // Blocks further presses while the exit tween is running, so an action cannot start twice,
+        // and the next-level button while a loss keeps it hidden and disabled.
+        if (buttonName != string.Empty || (obj == next_level_button.gameObject && !next_level_button.enabled))
             return;
         buttonName = obj.name;
         switch (buttonName)

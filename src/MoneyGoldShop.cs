@@ -50,7 +50,7 @@ public class MoneyGoldShop : MonoBehaviour
         if (UIManager.gameState == UIManager.GameState.run)
         {
             preGameState = UIManager.gameState;
-            UIManager.gameState = UIManager.GameState.Shop;
+            UIManager.gameState = UIManager.GameState.MoneyGoldShop;
             Time.timeScale = 0f;
         }
 		// Panels are hidden by both zero scale and disabling, and shown by both, so no hidden
@@ -170,8 +170,15 @@ public class MoneyGoldShop : MonoBehaviour
         }
 
     }
+    /// <summary>
+    /// Resumes time when Close has put the state back to run.
+    /// </summary>
     private void OnDestroy()
     {
+        if (UIManager.gameState == UIManager.GameState.run)
+        {
+            Time.timeScale = 1f;
+        }
     }
     void Refresh()
     {
@@ -303,6 +310,11 @@ public class MoneyGoldShop : MonoBehaviour
     /// </summary>
     void MoneyToGold(int idx)
     {
+        // A row with no config entry is hidden by Refresh, and its button does nothing.
+        if (MoneyGoldConfig.Instance.money_gold_list[idx] == null)
+            return;
+        // Enter confirms only a pack whose confirm panel is already up.
+        bool chosen = money_gold_id == idx;
         panels [0].enabled = false;
         panels [0].transform.localScale = Vector3.zero;
         panels [1].enabled = true;
@@ -321,7 +333,7 @@ public class MoneyGoldShop : MonoBehaviour
 			if ( myAudioClip != null){
 				AudioSource.PlayClipAtPoint(myAudioClip,myCamera.position);
 			}
-			if(Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter) || (Input.inputString.Length>0 && Input.inputString.ToCharArray()[0] == '\n')){
+			if(chosen && (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter) || (Input.inputString.Length>0 && Input.inputString.ToCharArray()[0] == '\n'))){
 				ButtonMessage(confirmPanel);
 			}
 
@@ -368,6 +380,7 @@ public class MoneyGoldShop : MonoBehaviour
                 panels[2].enabled = false;
                 panels[2].transform.localScale = Vector3.zero;
                 dt = 0;
+                lastTime = 0;
                 stopSpinWheel = false;
                 yield break;
             }

@@ -272,6 +272,9 @@ public class MoneyShop : MonoBehaviour
     {
         int id = MoneyShopIdxToItemId(idx-1);
         MoneyProp money_prop = (MoneyProp)MoneyPropConfig.Instance.money_prop_list[id];
+        // A row with no config entry is hidden by Refresh, and its button buys nothing.
+        if (money_prop == null)
+            return;
         // Pays only with enough gold; a cost equal to the balance is allowed and leaves 0.
         if (UserData.Instance.player_gold_num >= money_prop.cost)//成功购买
         {

@@ -107,7 +107,7 @@ public class NPC : MonoBehaviour
 
 	void OnDisable()
 	{
-		CancelInvoke("DistanceAndPlayer");
+		CancelInvoke();
 		// An index of -1 means the unit was never registered in the scene.
 		if(npc_id != 0 && index != -1)
 			NPCManager.RemoveSceneNpc(index);

@@ -21,7 +21,7 @@ public class PopUpShop : MonoBehaviour
         if (UIManager.gameState == UIManager.GameState.run)
         {
             preGameState = UIManager.gameState;
-            UIManager.gameState = UIManager.GameState.Shop;
+            UIManager.gameState = UIManager.GameState.PopUpshop;
             Time.timeScale = 0f;
         }
 		
@@ -117,13 +117,14 @@ public class PopUpShop : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter) || (Input.inputString.Length > 0 && Input.inputString.ToCharArray()[0] == '\n'))
             {
                 ButtonMessage(myButton[buttonNum]);
-                // The state is set after ButtonMessage: button 0 (Confirm) sets MoneyGoldShop, any
-                // other sets Shop.
-                if (buttonNum == 0)
+                // The state is set after ButtonMessage: Confirm to the gold-pack shop sets
+                // MoneyGoldShop; any other press sets Shop outside play, while from play the run
+                // state that Confirm or Close restored stays.
+                if (buttonNum == 0 && shouldGoto.Equals("MoneyGoldShop"))
                 {
                     UIManager.gameState = UIManager.GameState.MoneyGoldShop;
                 }
-                else
+                else if (preGameState != UIManager.GameState.run)
                 {
                     UIManager.gameState = UIManager.GameState.Shop;
                 }

@@ -10,15 +10,15 @@ public class UmengManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Alternates pause and resume on each call, starting with a pause after the resume in Awake.
+	/// Reports a pause or a resume, as the engine's pause status says.
 	/// </summary>
-	void OnApplicationPause() {
-		if(isPause){
+	void OnApplicationPause(bool pauseStatus) {
+		if(pauseStatus){
 			Umeng.Analytics.onPause ();
 		}else{
 			Umeng.Analytics.onResume (Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 		}
-		isPause = !isPause;
+		isPause = pauseStatus;
 
 	}
 	void OnApplicationQuit() {

@@ -13,6 +13,7 @@ public class playAni : MonoBehaviour {
     }
     IEnumerator play() {
         // An empty animaClip array throws here.
+        anima.Play(animaClip[i].name);
         yield return new WaitForSeconds(animaClip[i].length);//延迟动画时间
         // After the last clip, the index wraps back to zero.
         i = (i + 1) % animaClip.Length;//顺序执行动画

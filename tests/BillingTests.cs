@@ -41,11 +41,14 @@ public class BillingTests
 	public void PaidGoldPackAddsItsGoldSavedAndShown()
 	{
 		string folder = Game.Start();
-		int gold = Game.Data.player_gold_num;
-		Game.Do("click StartGame", "click GoldShop", "click MoreGold", "RightArrow");
+		int gold = Game.Data.player_gold_num, orders = UnityPlayerActivity.orders;
+		Game.Do("click StartGame", "click GoldShop", "click MoreGold", "RightArrow", "Return");
+		MoneyGoldShop shop = Game.Screen<MoneyGoldShop>();
+		// Enter on a pack shows its confirm panel; only a second Enter orders it.
+		Assert.True(shop.panels[1].enabled);
+		Assert.Equal(orders, UnityPlayerActivity.orders);
 		UnityPlayerActivity.PayNextOrder();
 		Game.Do("Return", "wait 1.5");
-		MoneyGoldShop shop = Game.Screen<MoneyGoldShop>();
 		Assert.Equal(gold + Pack(3).gold, Game.Data.player_gold_num);
 		Assert.Equal("+" + Pack(3).gold, shop.gold_label.text);
 		Assert.False(shop.panels[2].enabled);

@@ -102,6 +102,10 @@ public class GameSceneTests
 		npc.SendMessage("DistanceAndPlayer");
 		npc.SendMessage("ApplyPlayDamage", 50);
 		Assert.Equal(100 - (3 - 2), Tank.health);
+		// The blast it had set off before it was shot does not go off on its reuse.
+		Assert.Same(npc, Spawn(5, 60, 40));
+		Game.Do("wait 1.2");
+		Assert.True(npc.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -130,7 +134,12 @@ public class GameSceneTests
 		Assert.Equal(screen, Game.Top);
 		Assert.Equal(units, NPCManager.currentSceneNpcSum);
 		if (button == "Return")
-			Assert.Equal("sublevel_unlocked", Game.Screen<GameLevel>().levels[0].transform.Find("SubLevel_2/Background").GetComponent<UISprite>().spriteName);
+		{
+			GameLevel level = Game.Screen<GameLevel>();
+			Assert.Equal("sublevel_unlocked", level.levels[0].transform.Find("SubLevel_2/Background").GetComponent<UISprite>().spriteName);
+			// The selection (button 0) is enlarged, not the button at the played level's id (1).
+			Assert.Null(level.myButton[1].GetComponent<TweenScale>());
+		}
 		Game.Start(folder);
 		Assert.Equal(1, Game.Data.max_passed_sub_level_id);
 	}
@@ -164,6 +173,9 @@ public class GameSceneTests
 		Assert.Equal("ReviveShop", Game.Top);
 		Game.Do("Escape", "wait 1");
 		Assert.Equal("lose_bg", Game.Screen<GameOver>().result.spriteName);
+		// The hidden next-level button cannot be reached by the keys either.
+		Game.Do("RightArrow", "RightArrow", "Return", "wait 2");
+		Assert.Equal("GameOver", Game.Top);
 		Assert.Equal(0, Game.Data.max_passed_sub_level_id);
 	}
 

@@ -145,6 +145,29 @@ public class UiTests
 	}
 
 	[Fact]
+	public void ShopsOpenedInPlayTakeTheKeysAndGiveThePlayBack()
+	{
+		Game.Start();
+		Game.Do("click StartGame", "Return", "wait 1");
+		UIManager ui = UIManager.UIManagerScript;
+		ui.ShowPopUpShop("MoneyGoldShop", "GameScene", UIManager.gameState, -20);
+		Game.Do("RightArrow", "Return");
+		Assert.Equal(UIManager.GameState.run, UIManager.gameState);
+		Assert.Equal(1f, Time.timeScale);
+		ui.ShowPopUpShop("MoneyShop", "GameScene", UIManager.gameState, -20);
+		Game.Do("Return", "RightArrow");
+		Assert.Equal("MoneyShop", Game.Top);
+		Assert.Equal("Button2", Game.Hover);
+		Game.Do("click Close");
+		ui.ShowMoneyGoldShop("GameScene", UIManager.gameState, -20);
+		Game.Do("RightArrow");
+		Assert.Equal("Button2", Game.Hover);
+		Game.Do("Escape");
+		Assert.Equal(UIManager.GameState.run, UIManager.gameState);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void PauseStopsTimeAndEachButtonLeavesIt()
 	{
 		Game.Start();
@@ -202,6 +225,7 @@ public class UiTests
 		Assert.True(boss.activeInHierarchy);
 		Game.Do("wait 0.5");
 		Assert.StartsWith("boss", boss.GetComponent<UISprite>().spriteName);
+		Assert.Equal("roar", boss.GetComponent<Animation>().playing);
 		Game.Do("Escape");
 		Assert.False(boss.activeInHierarchy);
 	}
