@@ -13,12 +13,12 @@ public class UmengManager : MonoBehaviour {
 	/// Reports a pause or a resume, as the engine's pause status says.
 	/// </summary>
 	void OnApplicationPause(bool pauseStatus) {
-		if(pauseStatus){
+		isPause = pauseStatus;
+		if(isPause){
 			Umeng.Analytics.onPause ();
 		}else{
 			Umeng.Analytics.onResume (Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 		}
-		isPause = pauseStatus;
 
 	}
 	void OnApplicationQuit() {
