@@ -52,8 +52,7 @@ public class GamePause : MonoBehaviour
     }
     void ButtonMessage(GameObject obj)
     {
-        string ss = obj.name;
-        switch (ss)
+        switch (obj.name)
         {
             case "Quit":
                 {

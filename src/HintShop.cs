@@ -61,8 +61,7 @@ public class HintShop : MonoBehaviour
 	
 	private void ButtonMessage(GameObject obj)	
 	{
-		string szName = obj.name;
-		switch(szName)
+		switch(obj.name)
 		{
 		case "Confirm":
 		{

@@ -73,8 +73,7 @@ public class JinbiShop : MonoBehaviour
 
 	private void ButtonMessage(GameObject obj)
 	{
-		string szName = obj.name;
-		switch(szName)
+		switch(obj.name)
 		{
 		case "Confirm" :
 		{

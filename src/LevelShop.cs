@@ -19,8 +19,7 @@ public class LevelShop : MonoBehaviour
 	
 	private void ButtonMessage(GameObject obj)	
 	{
-		string szName = obj.name;
-		switch(szName)
+		switch(obj.name)
 		{
 		case "Close":
 		{

@@ -19,8 +19,7 @@ public class MainMenu : MonoBehaviour
             return;
         }
 
-		string szName = obj.name;
-		switch(szName)
+		switch(obj.name)
 		{
 		case "StartGame":
 		{

@@ -208,8 +208,7 @@ public class MoneyGoldShop : MonoBehaviour
     }
      void ButtonMessage(GameObject obj)
     {
-        string name = obj.name;
-        switch (name)
+        switch (obj.name)
         {
             case "Button1":
                 {

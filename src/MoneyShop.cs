@@ -211,8 +211,7 @@ public class MoneyShop : MonoBehaviour
     }
     void ButtonMessage(GameObject obj)
     {
-        string name = obj.name;
-        switch (name)
+        switch (obj.name)
         {
             case "Button1":
                 {

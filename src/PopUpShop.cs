@@ -138,8 +138,7 @@ public class PopUpShop : MonoBehaviour
     }
     void ButtonMessage(GameObject obj)
     {
-        string name = obj.name;
-        switch (name)
+        switch (obj.name)
         {
             case "Confirm":
                 {

@@ -38,9 +38,8 @@ public class ReviveShop : MonoBehaviour {
 	} 
 	private void ButtonMessage (GameObject obj)
 	{
-		string btnName = obj.name;
 		// Dispatch is by GameObject name; any other name does nothing.
-		switch (btnName) {
+		switch (obj.name) {
 		case "Confirm":
 			Confirm ();
 			break;

@@ -56,8 +56,7 @@ public class SureShop : MonoBehaviour {
 	}
 	public void ButtonMessage (GameObject obj)
 	{
-		string btnName = obj.name;
-		switch (btnName) {
+		switch (obj.name) {
 		// Dispatch is by GameObject name; other names do nothing.
 		case "Close":
 			Close ();
