@@ -159,7 +159,7 @@ public class GameLevel : MonoBehaviour
         Hashtable info = LevelConfig.Instance.getNextLevelAndSubLevelId(UserData.Instance.max_passed_level_id,
             UserData.Instance.max_passed_sub_level_id);
         int next_level_id = (int)info["next_level_id"];
-        level_label[1].GetComponent<UILabel>().text = next_level_id.ToString();
+        level_label[1].text = next_level_id.ToString();
         //遍历所有关卡进行刷新
         for (int i = 0; i < levels.Length; i++)
         {
@@ -180,10 +180,9 @@ public class GameLevel : MonoBehaviour
             }
             // Every level needs children "SubLevel_1" up to max_sub_level_num, each with a
             // "Background" child, or FindChild yields null.
-            for (int k = 1; k <= LevelConfig.Instance.max_sub_level_num; k++)
+            for (int sub_level_id = 1; sub_level_id <= LevelConfig.Instance.max_sub_level_num; sub_level_id++)
             {
-                int sub_level_id = k;
-                GameObject subLevel = levels[i].transform.FindChild("SubLevel_" + k).gameObject;
+                GameObject subLevel = levels[i].transform.FindChild("SubLevel_" + sub_level_id).gameObject;
                 if (isSubLevelOpenForUser(level_id, sub_level_id))
                 {
                     subLevel.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "sublevel_unlocked";

@@ -164,11 +164,11 @@ public class GoldShop : MonoBehaviour
 			}
 			
 			PropLevel pl = GoldPropConfig.Instance.GetGoldPropByPropAndLevel(prop_id , next_level) ;
-			price_labels[i].text = "" +  pl.cost + "\n" + ((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).unit ;
+			price_labels[i].text = pl.cost + "\n" + ((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).unit ;
 			
 			// Multiplying by 1f forces float division; level 3 of 5 fills the bar to 0.6.
 			levelbar_sprites[i].fillAmount = level * 1f/ max_level ;
-			title_labels[i].text = ((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).name.ToString() ;
+			title_labels[i].text = ((GoldProp)GoldPropConfig.Instance.gold_prop_list[prop_id]).name ;
 		}
 		
 		gold_num_label.text = UserData.Instance.player_gold_num.ToString() ;

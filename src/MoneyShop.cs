@@ -280,7 +280,7 @@ public class MoneyShop : MonoBehaviour
             UserData.Instance.player_gold_num -= money_prop.cost;
             // Adds to the player's stock of this prop, then saves the user data right away so the
             // purchase persists.
-            UserProp user_prop = UserData.Instance.AddUserProp(money_prop.prop_id, money_prop.num, money_prop.ratio);//道具包添加这个道具，相应的道具数量+
+            UserData.Instance.AddUserProp(money_prop.prop_id, money_prop.num, money_prop.ratio);//道具包添加这个道具，相应的道具数量+
             GameData.Instance.WriteUserData();
         }
         else

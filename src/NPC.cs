@@ -185,8 +185,7 @@ public class NPC : MonoBehaviour
 	//道具
 	void InitProp()
 	{
-		Prop p = new Prop();
-		p = NpcPropConfig.Instance.RandomNpcProp(npc_id);
+		Prop p = NpcPropConfig.Instance.RandomNpcProp(npc_id);
 		if(p == null)
 		{
 			return;
@@ -305,7 +304,6 @@ public class NPC : MonoBehaviour
 
 		_screenPos = Camera.main.WorldToScreenPoint(_thisTransform.position);
 		Vector3 worldPosition;
-		worldPosition = new Vector3();
 
 		// Strictly inside the screen counts as visible. Outside, the arrow is pinned to the
 		// nearest edge or corner and rotated to point outward.

@@ -57,11 +57,9 @@ public class ReviveShop : MonoBehaviour {
 		for(int i = 1; i < 2; i ++)
 		{
 			//强制在该时间内从一个插值过渡到另一个插值
-			TweenScale spawnObjTween = TweenScale.Begin(obj, 0.1f, tempV3);
-			float x = 0;
-			float y = 1;
+			TweenScale ts = TweenScale.Begin(obj, 0.1f, tempV3);
 			//曲线插值
-			spawnObjTween.animationCurve = new AnimationCurve(new Keyframe(0, x, 0, 1), new Keyframe(1, y, 1, 0));
+			ts.animationCurve = new AnimationCurve(new Keyframe(0, 0, 0, 1), new Keyframe(1, 1, 1, 0));
 		}
 	}
 	/// <summary>
@@ -72,10 +70,8 @@ public class ReviveShop : MonoBehaviour {
 		Vector3 tempV3 = new Vector3(1f,1f,1f);
 		for(int i = 1; i < 2; i ++)
 		{
-			TweenScale spawnObjTween = TweenScale.Begin(obj, 0.1f, tempV3);
-			float x = 0;
-			float y = 1;
-			spawnObjTween.animationCurve = new AnimationCurve(new Keyframe(0, x, 0, 1), new Keyframe(1, y, 1, 0));
+			TweenScale ts = TweenScale.Begin(obj, 0.1f, tempV3);
+			ts.animationCurve = new AnimationCurve(new Keyframe(0, 0, 0, 1), new Keyframe(1, 1, 1, 0));
 		}
 	}
 	private void Confirm()
