@@ -15,10 +15,10 @@ public class HintShop : MonoBehaviour
 		// The game is paused as soon as this hint opens, whatever state it opened from.
 		Time.timeScale = 0f;
 		//Initial content label according to the propname.
-		MoneyProp temp_mp = MoneyPropConfig.Instance.getMoneyPropByPropName(prop_name);
+		MoneyProp money_prop = MoneyPropConfig.Instance.getMoneyPropByPropName(prop_name);
 		GameObject confirm_panel_label = transform.FindChild ("Camera").FindChild ("Anchor").FindChild ("ConfirmPanel").FindChild ("Label").gameObject;
 		// The localized hint text has "##" replaced by the item's display name.
-		confirm_panel_label.GetComponent<UILabel> ().text = UIManager.MultiLanguageMgr.GetComponent<Localization> ().Get ("GameShop.HintInfo").Replace ("##", temp_mp.name);
+		confirm_panel_label.GetComponent<UILabel> ().text = UIManager.MultiLanguageMgr.GetComponent<Localization> ().Get ("GameShop.HintInfo").Replace ("##", money_prop.name);
 		
 		OnClick (myButton [0]);
 		myButton [0].GetComponent<UIButton>().OnHover (true);
@@ -80,8 +80,8 @@ public class HintShop : MonoBehaviour
 	{
 		// This object is stored first so the purchase result can refer back to this panel.
 		MMPurchase.obj = gameObject;
-		MoneyProp temp_mp = MoneyPropConfig.Instance.getMoneyPropByPropName(prop_name);
-		MoneyGold temp_mg = MoneyGoldConfig.Instance.getMoneyGoldByItemId (temp_mp.prop_id);
+		MoneyProp money_prop = MoneyPropConfig.Instance.getMoneyPropByPropName(prop_name);
+		MoneyGold money_gold = MoneyGoldConfig.Instance.getMoneyGoldByItemId (money_prop.prop_id);
 		
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
@@ -89,7 +89,7 @@ public class HintShop : MonoBehaviour
 			{
 				// The order for one unit of the product tied to this prop is sent to the Android
 				// activity.
-				jo.CallStatic("makeOrder", jo, temp_mg.product_id, 1);
+				jo.CallStatic("makeOrder", jo, money_gold.product_id, 1);
 			}	
 		}
 	}

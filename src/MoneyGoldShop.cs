@@ -187,8 +187,8 @@ public class MoneyGoldShop : MonoBehaviour
             int id = MoneyGoldShopIdxToId(i);
             // A null entry hides that row's panel and labels, so the config can offer fewer packs
             // than there are rows.
-            MoneyGold money_prop = (MoneyGold)MoneyGoldConfig.Instance.money_gold_list[id];
-            if (money_prop == null)
+            MoneyGold money_gold = (MoneyGold)MoneyGoldConfig.Instance.money_gold_list[id];
+            if (money_gold == null)
             {
                 items[i].enabled = false;
                 title_labels[i].enabled = false;
@@ -199,9 +199,9 @@ public class MoneyGoldShop : MonoBehaviour
                 items[i].enabled = true;
                 title_labels[i].enabled = true;
                 price_labels[i].enabled = true;
-                title_labels[i].text = money_prop.name;
+                title_labels[i].text = money_gold.name;
                 // The list shows unit then amount; the confirm panel shows amount then unit.
-                price_labels[i].text = money_prop.money_unit + money_prop.money.ToString();
+                price_labels[i].text = money_gold.money_unit + money_gold.money.ToString();
             }
         }
         gold_num_label.text = UserData.Instance.player_gold_num.ToString();

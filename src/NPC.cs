@@ -688,11 +688,11 @@ public class NPC : MonoBehaviour
 		{
 			fireTime[1] = Time.time + 1.5f;
 			// Shoot2 and Shoot3 share guideIndex but keep separate cooldowns.
-			GameObject obj1 = ObjectBuffer.InstantiateObject(24, guidePosL[guideIndex].position, guidePosL[guideIndex].rotation);
-			obj1.GetComponent<Bullet>().setDamage(damage);
+			GameObject bulletL = ObjectBuffer.InstantiateObject(24, guidePosL[guideIndex].position, guidePosL[guideIndex].rotation);
+			bulletL.GetComponent<Bullet>().setDamage(damage);
 
-			GameObject obj2 = ObjectBuffer.InstantiateObject(24, guidePosR[guideIndex].position, guidePosR[guideIndex].rotation);
-			obj2.GetComponent<Bullet>().setDamage(damage);
+			GameObject bulletR = ObjectBuffer.InstantiateObject(24, guidePosR[guideIndex].position, guidePosR[guideIndex].rotation);
+			bulletR.GetComponent<Bullet>().setDamage(damage);
 
 			if (guideIndex >= guidePosL.Length - 1)
 				guideIndex = 0;
@@ -705,11 +705,11 @@ public class NPC : MonoBehaviour
 		if (Time.time >= fireTime[2])
 		{
 			fireTime[2] = Time.time + 1.5f;
-			GameObject obj1 = ObjectBuffer.InstantiateObject(25, guidePosL[guideIndex].position, guidePosL[guideIndex].rotation);
-			obj1.GetComponent<Bullet>().setDamage(damage);
+			GameObject bulletL = ObjectBuffer.InstantiateObject(25, guidePosL[guideIndex].position, guidePosL[guideIndex].rotation);
+			bulletL.GetComponent<Bullet>().setDamage(damage);
 
-			GameObject obj2 = ObjectBuffer.InstantiateObject(25, guidePosR[guideIndex].position, guidePosR[guideIndex].rotation);
-			obj2.GetComponent<Bullet>().setDamage(damage);
+			GameObject bulletR = ObjectBuffer.InstantiateObject(25, guidePosR[guideIndex].position, guidePosR[guideIndex].rotation);
+			bulletR.GetComponent<Bullet>().setDamage(damage);
 
 			if (guideIndex >= guidePosL.Length - 1)
 				guideIndex = 0;
