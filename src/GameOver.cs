@@ -39,7 +39,7 @@ public class GameOver : MonoBehaviour
             // Progress must be stored before WriteUserData below, or the win would not be saved.
             UserData.Instance.setPassedUserLevelAndSubLevelId(GameLevel.current_level_id, GameLevel.current_sub_level_id);
             result.ChangeSprite("win_bg");
-            this.next_level_button.transform.localScale = new Vector3(1, 1, 1);
+            this.next_level_button.transform.localScale = Vector3.one;
             this.next_level_button.enabled = true;
         }
         GameData.Instance.WriteUserData();

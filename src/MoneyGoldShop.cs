@@ -57,7 +57,7 @@ public class MoneyGoldShop : MonoBehaviour
 		// panel draws or takes clicks.
 		this.panels [1].transform.localScale = Vector3.zero;
 		this.panels [1].enabled = false;
-		this.panels[0].transform.localScale = new Vector3(1,1,1);
+		this.panels[0].transform.localScale = Vector3.one;
 		this.panels [0].enabled = true;
 		this.panels [2].transform.localScale = Vector3.zero;
 		this.panels [2].enabled = false;
@@ -471,7 +471,7 @@ public class MoneyGoldShop : MonoBehaviour
 		panels [1].enabled = false;
 		panels [1].transform.localScale = Vector3.zero;
 		panels [0].enabled = true;
-		panels [0].transform.localScale = new Vector3(1,1,1);
+		panels [0].transform.localScale = Vector3.one;
 		money_gold_id = 0;
 		Refresh();
 	}

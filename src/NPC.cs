@@ -410,7 +410,7 @@ public class NPC : MonoBehaviour
 		if(isBoss)
 		{
 			isBoss = false;
-			_thisTransform.localScale = new Vector3(1,1,1);
+			_thisTransform.localScale = Vector3.one;
 			if(npc_id != 5)
 			{
 				bulletFlower.paraIndex = 0;
