@@ -134,7 +134,7 @@ public class GameOver : MonoBehaviour
     }
 
     /// <summary>
-    /// Presumably invoked when tweenTrans finishes; it runs the action saved in buttonName and then
+    /// Invoked when tweenTrans finishes; it runs the action saved in buttonName and then
     /// clears it to accept the next press.
     /// </summary>
     void AnimateFinished()

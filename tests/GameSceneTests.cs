@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: the game scene's units, the player's tank, the pool, winning and losing.</summary>
+/// <summary>The game scene's units, the player's tank, the pool, winning and losing.</summary>
 public class GameSceneTests
 {
 	/// <summary>Enters level-sub from level select; all sub-levels are opened first unless it is 1-1 (whose win shows new progress).</summary>
